@@ -48,7 +48,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg
                     VID = 0x03f0,
                     CompareString = String.Empty
                 }),
-                new HeadsetAPOWorkItem(new HeadsetInformation
+                new FoghornWorkItem(new HeadsetInformation
                 {
                     HeadsetType = OMENHeadsets.Foghorn,
                     PID = 0x3d41,

@@ -8,6 +8,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
     using IXVEVO.Omen.Core.Common.PipeUtility;
     using IXVEVO.Omen.Core.UI.Common.Models.AudioDevice;
     using IXVEVO.Omen.Core.Model.Device.Models;
+    using AccessoryEnums = IXVEVO.Omen.Core.Model.Device.Models.AccessoryEnums;
     using IXVEVO.Omen.Features.Services.Profiles.Common.ProfileService;
 
     internal class SpeakerWorkItem : HeadsetAPOWorkItem

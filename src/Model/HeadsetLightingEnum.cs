@@ -1,0 +1,10 @@
+namespace IXVEVO.Omen.Core.Model.DataStructure.Modules.AudioDevice.Enums
+{
+    public enum HeadsetLightingEnum
+    {
+        Custom,
+        Effect1,
+        Effect2,
+        Off
+    }
+}
