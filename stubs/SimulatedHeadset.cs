@@ -74,7 +74,7 @@ namespace Hp.Bridge.Client.SDKs.McuHeadSetSDK
             }
         }
 
-        // A command reaches the headset only while it is plugged and the handle it goes through is open.
+        // A command needs the headset plugged and the handle it goes through open.
         internal HeadSetErrorCode Receive(bool isOpen, string command, Action<SimulatedHeadset> apply)
         {
             if (!this.Plugged || !isOpen)

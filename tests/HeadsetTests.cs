@@ -23,31 +23,27 @@ namespace Tests
     public class HeadsetTests
     {
         private const string AudioLabPipe = "IXVEVO.Omen.Background.HeadsetAudioLab";
-        private static readonly int[] VoiceBands = { -2, -1, 0, 2, 4, 4, 3, 1, 0, -1 };
         private static readonly Entry Entry = new Entry();
         private static readonly SimulatedHeadset Transceiver = SimulatedHeadset.Of(OMENHeadsets.Transceiver);
         private static readonly SimulatedHeadset Cosmo = SimulatedHeadset.Of(OMENHeadsets.Cosmo);
         private static readonly SimulatedHeadset Louie = SimulatedHeadset.Of(OMENHeadsets.Louie);
+        private static readonly string FoghornAtStart;
 
         static HeadsetTests()
         {
             Set("Foghorn", "LEDColors", "#00FF00");
             Set(@"Foghorn\AudioLab", "Selected", "Voice");
             Set(@"Foghorn\AudioLab", "SurroundOnOff", 1);
-            SimulatedHeadset.Of(OMENHeadsets.Foghorn).Plug();
+            SimulatedHeadset foghorn = SimulatedHeadset.Of(OMENHeadsets.Foghorn);
+            foghorn.Plug();
             Entry.Initial();
+            FoghornAtStart = $"{foghorn.DriverOpen} {foghorn.HidOpen} {string.Join(",", foghorn.Bands)} {string.Join(",", foghorn.Features)} {foghorn.Lighting}";
         }
 
         [Fact]
         public void StartAppliesStoredSettingsToAPluggedHeadset()
         {
-            SimulatedHeadset foghorn = SimulatedHeadset.Of(OMENHeadsets.Foghorn);
-
-            Assert.True(foghorn.DriverOpen && foghorn.HidOpen);
-            Assert.Equal(VoiceBands, foghorn.Bands);
-            Assert.True(foghorn.Features[SpeakerFeatures.SurroundSound]);
-            Assert.False(foghorn.Features[SpeakerFeatures.Equalizer]);
-            Assert.Equal("static #007B00", foghorn.Lighting);
+            Assert.Equal("True True -2,-1,0,2,4,4,3,1,0,-1 [SurroundSound, True],[Equalizer, False] static #007B00", FoghornAtStart);
         }
 
         [Fact]
@@ -123,7 +119,7 @@ namespace Tests
                 Assert.Equal("LED off", Cosmo.Lighting);
                 Assert.Same(messages, await Task.WhenAny(messages, Task.Delay(3000)));
                 Assert.Equal("{\"SendParameter\":\"OnProfileChangedStart\"}{\"SendParameter\":\"OnProfileChangedEnd\"}", await messages);
-                Assert.Equal(VoiceBands, Transceiver.Bands);
+                Assert.Equal(new[] { -2, -1, 0, 2, 4, 4, 3, 1, 0, -1 }, Transceiver.Bands);
             }
             finally
             {
