@@ -34,7 +34,7 @@ namespace Example
                 }
             }
 
-            // The Transceiver sets its lighting and sends its pipe messages in the background: let them end.
+            // Let the Transceiver's background lighting and pipe messages end.
             Thread.Sleep(1000);
         }
 

@@ -12,7 +12,7 @@ namespace Hp.Bridge.Client.SDKs.McuHeadSetSDK
         public static int OpenHID(int pid, int vid, string compareString)
         {
             SimulatedHeadset headset = SimulatedHeadset.Find(vid, pid);
-            if (headset?.Receive(true, "HID open", h => h.HidOpen = true) != HeadSetErrorCode.ERROR_SUCCESS)
+            if (headset?.Receive(!headset.HidFails, "HID open", h => h.HidOpen = true) != HeadSetErrorCode.ERROR_SUCCESS)
             {
                 return -1;
             }

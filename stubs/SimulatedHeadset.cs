@@ -32,6 +32,7 @@ namespace Hp.Bridge.Client.SDKs.McuHeadSetSDK
         public OMENHeadsets Model { get; }
         public int PID { get; }
         public bool Plugged { get; private set; }
+        public bool HidFails { get; set; }
         public bool HidOpen { get; internal set; }
         public bool DriverOpen { get; internal set; }
         public string Lighting { get; internal set; }
@@ -74,7 +75,7 @@ namespace Hp.Bridge.Client.SDKs.McuHeadSetSDK
             }
         }
 
-        // A command needs the headset plugged and the handle it goes through open.
+        // A command needs the headset plugged and its handle open.
         internal HeadSetErrorCode Receive(bool isOpen, string command, Action<SimulatedHeadset> apply)
         {
             if (!this.Plugged || !isOpen)

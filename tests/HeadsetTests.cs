@@ -52,7 +52,13 @@ namespace Tests
             Set("Transceiver", "LEDColors", "#0000FF");
             Replug(Transceiver);
             Assert.True(SpinWait.SpinUntil(() => Transceiver.Lighting == "lighting Static #0000FF brightness 100 interval 1000 show 0", 3000));
-            Assert.True(Transceiver.DriverOpen && Transceiver.HidOpen);
+            foreach (var headset in new[] { Transceiver, Cosmo })
+            {
+                headset.HidFails = true;
+                Replug(headset).HidFails = false;
+                headset.Plug();
+                Assert.True(headset.DriverOpen && headset.HidOpen);
+            }
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace IXVEVO.Omen.Core.Common.LightStudio
             };
         }
 
-        // Light Studio lists the devices it drives in its shared config, one non-zero value per device.
+        // Light Studio's shared config: one non-zero value per device it drives.
         public bool IsLightStudioItem
         {
             get { return Convert.ToInt32(Stubs.Registry.GetValue(SharedConfigsKey, _deviceName)) != 0; }

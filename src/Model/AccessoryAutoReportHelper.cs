@@ -20,7 +20,6 @@ namespace IXVEVO.Omen.Core.Model.DataStructure.Modules.AudioDevice.Controllers
 
         public bool IsPhysicalAttachedOrWirelessConnected
         {
-            get { return DeviceModel.Instance.IsAccessoryAttached(_accessoryType); }
             set { DeviceModel.Instance.SetWirelessConnected(_accessoryType, value); }
         }
     }

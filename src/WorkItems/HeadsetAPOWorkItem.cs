@@ -28,14 +28,14 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
                         return;
                     }
 
-                    _headsetConnected = sttAccAttached;
-
                     SetAudioLabFeaturesToHW();
 
                     if (InitializeHeadsetHID(_headsetInfoData.PID, _headsetInfoData.VID, _headsetInfoData.CompareString, isRetry) == false)
                     {
                         return;
                     }
+
+                    _headsetConnected = sttAccAttached;
 
                     this.LogInfo($"AccessoryHeadSetBg Open [{_headsetInfoData.HeadsetType}] Success");
                     SetHeadsetLED(GetUserSettings()).Wait();

@@ -32,14 +32,14 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
                         return;
                     }
 
-                    _headsetConnected = sttAccAttached;
-
                     SetAudioLabFeaturesToHW();
 
                     if (InitializeHeadsetHID(_headsetInfoData.PID, _headsetInfoData.VID, _headsetInfoData.CompareString, isRetry) == false)
                     {
                         return;
                     }
+
+                    _headsetConnected = sttAccAttached;
 
                     Task.Run(async () =>
                     {
