@@ -133,7 +133,6 @@ namespace Tests
             }
         }
 
-        // The rules the jobs rest on.
         [Fact]
         public void EqualizerIsTheUserEQOfTheSelectedKeyElseDefault()
         {

@@ -1,4 +1,4 @@
-// Namespaces the first commit imports and calls nothing from.
+// Namespaces the work items import; nothing in them is called.
 namespace IXVEVO.OMEN.WindowsUserService
 {
 }
