@@ -21,7 +21,6 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 
         public override void SetUserSettingToHW(bool isRetry)
         {
-            var loginfo = string.Empty;
             var sttAccAttached = DeviceModel.Instance.IsAccessoryAttached(GetOMENHeadsetType());
             if (_headsetConnected != sttAccAttached)
             {
@@ -43,8 +42,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 
                     Task.Run(async () =>
                     {
-                        loginfo = $"AccessoryHeadSetBg Open [{_headsetInfoData.HeadsetType}] Success";
-                        this.LogInfo(loginfo);
+                        this.LogInfo($"AccessoryHeadSetBg Open [{_headsetInfoData.HeadsetType}] Success");
                         if (!_lightStudioHelper.IsLightStudioItem)
                         {
                             var headsetSetting = GetUserSettings();
@@ -68,8 +66,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
             }
 
             _headsetConnected = false;
-            var loginfo = $"AccessoryHeadSetBg {_headsetInfoData.HeadsetType} UninitializeSpeaker flag [{_headsetConnected}]";
-            this.LogInfo(loginfo);
+            this.LogInfo($"AccessoryHeadSetBg {_headsetInfoData.HeadsetType} UninitializeSpeaker flag [{_headsetConnected}]");
 
             ProfileManager.Instance.UnsubscribeProfileChanged(OnProfileChanged);
             try
@@ -78,8 +75,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
             }
             catch (Exception ex)
             {
-                loginfo = $"AccessoryHeadSetBg {_headsetInfoData.HeadsetType} UnInitializeHeadsetDriver [{ex.Message}]";
-                this.LogError(loginfo);
+                this.LogError($"AccessoryHeadSetBg {_headsetInfoData.HeadsetType} UnInitializeHeadsetDriver [{ex.Message}]");
             }
 
             UnInitializeHeadsetHID();
@@ -129,8 +125,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
             _headsetInfoData.HIDIndex = AudioDeviceCommandHelper.InitializeHeadsetHID(pid, vid, compareString, isRetry);
             if (_headsetInfoData.HIDIndex < 0)
             {
-                var loginfo = $"AccessoryHeadSetBg [{_headsetInfoData.HeadsetType}] Open HID Failed";
-                this.LogInfo(loginfo);
+                this.LogInfo($"AccessoryHeadSetBg [{_headsetInfoData.HeadsetType}] Open HID Failed");
                 return false;
             }
 
