@@ -72,11 +72,11 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
             _headsetInfoData = headsetInfo;
             _storage = ProfileFactory.CreateProfileStorage(GetHeadsetRegRootPath().Split('\\').Last());
             _storageHelper = new AudioDeviceStorageHelper(headsetInfo.HeadsetType, _storage);
-            _infoHelper = new AccessoryAutoReportHelper(this.GetOMENHeadsetType(), new Dictionary<Hp.Bridge.Client.SDKs.McuSDK2.Common.ReportType, ReceiveMsg>()
+            _infoHelper = new AccessoryAutoReportHelper(this.GetOMENHeadsetType(), new Dictionary<ReportType, ReceiveMsg>()
             {
-                { Hp.Bridge.Client.SDKs.McuSDK2.Common.ReportType.BUTTON_PRESSED_INFO, KeyPressedAutoReport },
-                { Hp.Bridge.Client.SDKs.McuSDK2.Common.ReportType.WIRELESS_STATUS, WirelessStatusAutoReport },
-                { Hp.Bridge.Client.SDKs.McuSDK2.Common.ReportType.BATTERY_INFO, BatteryStatusAutoReport },
+                { ReportType.BUTTON_PRESSED_INFO, KeyPressedAutoReport },
+                { ReportType.WIRELESS_STATUS, WirelessStatusAutoReport },
+                { ReportType.BATTERY_INFO, BatteryStatusAutoReport },
             }, 30);
             using (Stream stream = CommonDataStructureHelper.GetAJsonStreamFromCommonDataStructure("IXVEVO.Omen.Core.Model.DataStructure.JSON.AudioDevice.EqualizerPreset.json"))
             {
@@ -257,12 +257,10 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
                     break;
             }
 
-            string debugString = string.Format("AccessoryHeadSetBg {0} [{1}] [{2}]",
+            this.LogInfo(string.Format("AccessoryHeadSetBg {0} [{1}] [{2}]",
                 "SetHeadsetLED",
                 headSetSettings.HeadSetLEDMode,
-                retCode);
-
-            this.LogInfo(debugString);
+                retCode));
 
             return retCode;
         }
@@ -277,7 +275,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 
         protected virtual void KeyPressedAutoReport(object sender, object msg)
         {
-            this.LogInfo($"[AccessoryHeadSetBg] KeyPressedAutoReport: HeadsetType={_headsetInfoData.HeadsetType.ToString()}");
+            this.LogInfo($"[AccessoryHeadSetBg] KeyPressedAutoReport: HeadsetType={_headsetInfoData.HeadsetType}");
             ButtonPressedInfoReport btnPressedInfo = msg as ButtonPressedInfoReport;
             if (btnPressedInfo.ButtonNumber == Hp.Bridge.Client.SDKs.McuSDK2.General.Enums.ButtonPressedType.BTN_NUMBER_SMART_COMMAND)
             {
@@ -291,14 +289,13 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
         protected virtual void WirelessStatusAutoReport(object sender, object msg)
         {
             WirelessInfo info = msg as WirelessInfo;
-            bool isAttach = info.IsConnected;
-            _infoHelper.IsPhysicalAttachedOrWirelessConnected = isAttach;
+            _infoHelper.IsPhysicalAttachedOrWirelessConnected = info.IsConnected;
             this.SetUserSettingToHW(false);
         }
 
         protected virtual void BatteryStatusAutoReport(object sender, object msg)
         {
-            BatteryInfo info = (msg as BatteryInfo);
+            BatteryInfo info = msg as BatteryInfo;
             if (info.BatteryLevel > 30)
             {
                 _isBatteryInformed = false;
