@@ -24,7 +24,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 {
     internal class FoghornWorkItem : HeadsetAPOWorkItem
     {
-        public FoghornWorkItem(HeadsetInformation _headsetInfo): base(_headsetInfo)
+        public FoghornWorkItem(HeadsetInformation headsetInfo): base(headsetInfo)
         {
         }
 

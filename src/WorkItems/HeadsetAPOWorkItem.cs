@@ -11,8 +11,8 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 
     internal class HeadsetAPOWorkItem : BaseHeadsetWorkItem
     {
-        public HeadsetAPOWorkItem(HeadsetInformation _headsetInfo)
-            : base(_headsetInfo)
+        public HeadsetAPOWorkItem(HeadsetInformation headsetInfo)
+            : base(headsetInfo)
         {
         }
 

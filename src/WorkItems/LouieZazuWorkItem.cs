@@ -6,7 +6,7 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 {
     internal class LouieZazuWorkItem : HeadsetAPOWorkItem
     {
-        public LouieZazuWorkItem(HeadsetInformation _headsetInfo) : base(_headsetInfo)
+        public LouieZazuWorkItem(HeadsetInformation headsetInfo) : base(headsetInfo)
         {
         }
 

@@ -13,8 +13,8 @@ namespace IXVEVO.Omen.Background.AccessoryHeadSetBg.WorkItems
 
     internal class SpeakerWorkItem : HeadsetAPOWorkItem
     {
-        public SpeakerWorkItem(Hp.Bridge.Client.SDKs.McuHeadSetSDK.Structures.HeadsetInformation _headsetInfo)
-            : base(_headsetInfo)
+        public SpeakerWorkItem(Hp.Bridge.Client.SDKs.McuHeadSetSDK.Structures.HeadsetInformation headsetInfo)
+            : base(headsetInfo)
         {
             _lightStudioHelper = new LightStudioHelper("Viper", () => SharedConfigsChangedHandler());
         }
